@@ -62,14 +62,17 @@ namespace Tests
         }
 
         [Fact]
-        public void SaveIntoAMissingFolderThrowsOnlyWhenAskedTo()
+        public void SaveCreatesAMissingFolderAndThrowsOnFailureOnlyWhenAskedTo()
         {
-            _settings.Configuration.DirectoryName = Path.Combine(_directory, "missing");
+            _settings.Configuration.DirectoryName = Path.Combine(_directory, "a", "b");
             _settings.Save();
-            Assert.False(Directory.Exists(_settings.FullDirectoryPath));
+            Assert.True(File.Exists(_settings.FullFilePath));
 
+            // A file where the folder should be makes the save fail.
+            _settings.Configuration.DirectoryName = _settings.FullFilePath;
+            _settings.Save();
             _settings.Configuration.ThrowIfCannotSave = true;
-            Assert.Throws<DirectoryNotFoundException>(() => _settings.Save());
+            Assert.ThrowsAny<IOException>(() => _settings.Save());
         }
 
         [Fact]
@@ -78,6 +81,9 @@ namespace Tests
             _settings.Save();
             _settings.Delete();
             Assert.False(File.Exists(_settings.FullFilePath));
+            _settings.Delete();
+
+            _settings.Configuration.DirectoryName = Path.Combine(_directory, "missing");
             _settings.Delete();
         }
 

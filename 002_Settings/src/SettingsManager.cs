@@ -43,6 +43,7 @@ namespace Settings
             try
             {
                 var serializedObject = JsonConvert.SerializeObject(this);
+                Directory.CreateDirectory(FullDirectoryPath);
                 File.WriteAllText(FullFilePath, serializedObject);
             }
             catch
@@ -77,10 +78,11 @@ namespace Settings
         {
             try
             {
-                // File.Delete already ignores a missing file; a missing directory still throws.
+                // File.Delete already ignores a missing file; a missing directory throws and is
+                // caught below.
                 File.Delete(FullFilePath);
             }
-            catch (FileNotFoundException)
+            catch (DirectoryNotFoundException)
             {
 
             }
