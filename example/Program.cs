@@ -21,7 +21,7 @@ namespace Example
                 return 1;
             }
 
-            DirEx.CreateDirecotry(args[0]);
+            DirEx.CreateDirectory(args[0]);
 
             var settings = new ExampleSettings();
             settings.Configuration.DirectoryName = args[0];

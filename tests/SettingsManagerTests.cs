@@ -22,7 +22,7 @@ namespace Tests
 
         public SettingsManagerTests()
         {
-            DirEx.CreateDirecotry(_directory);
+            DirEx.CreateDirectory(_directory);
             _settings.Configuration.DirectoryName = _directory;
         }
 
@@ -128,12 +128,12 @@ namespace Tests
         }
 
         [Fact]
-        public void CreateDirecotryMakesMissingParentsAndLeavesAnExistingFolderAlone()
+        public void CreateDirectoryMakesMissingParentsAndLeavesAnExistingFolderAlone()
         {
             var nested = Path.Combine(_directory, "a", "b");
-            DirEx.CreateDirecotry(nested);
+            DirEx.CreateDirectory(nested);
             File.WriteAllText(Path.Combine(nested, "kept.txt"), "kept");
-            DirEx.CreateDirecotry(nested);
+            DirEx.CreateDirectory(nested);
             Assert.Equal("kept", File.ReadAllText(Path.Combine(nested, "kept.txt")));
         }
     }

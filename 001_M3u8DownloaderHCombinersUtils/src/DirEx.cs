@@ -5,7 +5,7 @@ namespace M3u8Downloader_H.Combiners.Utils
 {
     internal static class DirEx
     {
-        public static void CreateDirecotry(string savepath)
+        public static void CreateDirectory(string savepath)
         {
             // savepath is a directory path; with a file path, that file's own name becomes the
             // directory.
