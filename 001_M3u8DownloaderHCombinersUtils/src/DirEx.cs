@@ -1,5 +1,4 @@
 using System.IO;
-using System.Diagnostics.Contracts;
 
 namespace M3u8Downloader_H.Combiners.Utils
 {
